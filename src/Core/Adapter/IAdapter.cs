@@ -1,0 +1,13 @@
+using Core.Sercives;
+using Core.Model;
+using UnityEngine.UI;
+
+namespace Core.Adapter
+{
+    public interface IAdapter
+    {
+        void ShowMoreGame(Text titler, Text content);
+
+        string GetLink();
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class EffectDestroy : MonoBehaviour
+{
+    void Start()
+    {
+        Destroy(gameObject, 3);
+    }
+}

@@ -1,0 +1,39 @@
+using UnityEngine;
+
+namespace GoogleMobileAds.Api
+{
+    /// <summary>
+    /// Represents positions necessary for positioning a banner view.
+    /// </summary>
+    public enum AdPosition
+    {
+        /// <summary>
+        /// Positions the ad at the top of the screen.
+        /// </summary>
+        Top = 0,
+        /// <summary>
+        /// Positions the ad at the bottom of the screen.
+        /// </summary>
+        Bottom = 1,
+        /// <summary>
+        /// Positions the ad at the upper-left corner of the screen.
+        /// </summary>
+        TopLeft = 2,
+        /// <summary>
+        /// Positions the ad at the upper-right corner of the screen.
+        /// </summary>
+        TopRight = 3,
+        /// <summary>
+        /// Positions the ad at the lower-left corner of the screen.
+        /// </summary>
+        BottomLeft = 4,
+        /// <summary>
+        /// Positions the ad at the lower-right corner of the screen.
+        /// </summary>
+        BottomRight = 5,
+        /// <summary>
+        /// Positions the ad in the center of the screen.
+        /// </summary>
+        Center = 6,
+    }
+}

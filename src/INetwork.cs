@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public interface INetwork
+{
+    void RegisterObsever(IObserver obsever);
+    void UnRegisterObsever(IObserver obsever);
+    void NotifyObsever();
+}

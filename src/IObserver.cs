@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public interface IObserver
+{
+    void Notify(bool isConnected);
+}
