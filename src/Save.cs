@@ -39,6 +39,7 @@ public class Save : Singleton<Save>
         PlayerPrefs.SetInt("storeManagernumberPumpskin", storeManager.numberPumpskin);
         PlayerPrefs.SetInt("storeManagernumberStrawberry", storeManager.numberStrawberry);
         PlayerPrefs.SetInt("storeManagernumberWatermelon", storeManager.numberWatermelon);
+        PlayerPrefs.SetInt("storeManagernumberCane", storeManager.numberCane);
 
         PlayerPrefs.SetInt("storeManagernumberEgg", storeManager.numberEgg);
         PlayerPrefs.SetInt("storeManagernumberBeef", storeManager.numberBeef);

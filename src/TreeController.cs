@@ -144,7 +144,7 @@ public class TreeController : Singleton<TreeController>
                     if (storeManager.numberBasket > 0)
                     {
                         controllerSound.Sound2(17);
-                        storeManager.MinusStore(19, 1);
+                        storeManager.MinusStore(20, 1);
                         storeManager.AddStore(15, 2);
                         Instantiate(effectHarvest2.gameObject, gameObject.transform.position, Quaternion.identity);
                         
@@ -164,7 +164,7 @@ public class TreeController : Singleton<TreeController>
                     if (storeManager.numberBasket > 0)
                     {
                         controllerSound.Sound2(17);
-                        storeManager.MinusStore(19, 1);
+                        storeManager.MinusStore(20, 1);
                         storeManager.AddStore(16, 2);
                         Instantiate(effectHarvest2.gameObject, gameObject.transform.position, Quaternion.identity);
                         
@@ -184,7 +184,7 @@ public class TreeController : Singleton<TreeController>
                     if (storeManager.numberBasket > 0)
                     {
                         controllerSound.Sound2(17);
-                        storeManager.MinusStore(19, 1);
+                        storeManager.MinusStore(20, 1);
                         storeManager.AddStore(17, 2);
                         Instantiate(effectHarvest2.gameObject, gameObject.transform.position, Quaternion.identity);
                         

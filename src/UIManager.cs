@@ -56,6 +56,24 @@ public class UIManager : Singleton<UIManager> {
 		}
 	}
 
+	public void UpdateUITextStore(){
+		txtCrop [0].text = "" + storeManager.numberRice;
+		txtCrop [1].text = "" + storeManager.numberPotato;
+		txtCrop [2].text = "" + storeManager.numberCorn;
+		txtCrop [3].text = "" + storeManager.numberTomato;
+		txtCrop [4].text = "" + storeManager.numberPea;
+		txtCrop [5].text = "" + storeManager.numberEggplant;
+		txtCrop [6].text = "" + storeManager.numberPumpskin;
+		txtCrop [7].text = "" + storeManager.numberStrawberry;
+		txtCrop [8].text = "" + storeManager.numberWatermelon;
+		txtCrop [9].text = "" + storeManager.numberCane;
+		txtCattle [0].text = "" + storeManager.numberEgg;
+		txtCattle [1].text = "" + storeManager.numberBeef;
+		txtCattle [2].text = "" + storeManager.numberRabbitMeat;
+		txtCattle [3].text = "" + storeManager.numberSheepMilk;
+		txtCattle [4].text = "" + storeManager.numberPork;
+	}
+
 	public void UpdateUITextLevel(){
 		txtNumberLevel.text = "" + levelManager.numberLevel;
 	}

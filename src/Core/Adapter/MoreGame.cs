@@ -2,7 +2,6 @@
  * Fills a pair of UI texts with a fixed exit-game prompt, and hands out one entry from a link list
  * chosen by index.
  */
-using Core.Common;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -5,7 +5,6 @@
  * and Close.
  */
 using System.Collections.Generic;
-using Core.Event;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.Events;
