@@ -449,7 +449,9 @@ public class FarmScene
 
         // Each popup closes the others when it opens.
         GameObject[] all = { home.popupLevel, popupField.popupField, popupStable.popupStable, build0, build1, build2, lockLevel, spin.popupSpin, store.popupMarket, setting.popupExit };
-        home.listPopup = store.listPopup = spin.listPopup = setting.listPopup = all;
+        store.listPopup = spin.listPopup = setting.listPopup = all;
+        // The house closes its list after opening its own popup on a tap, so the list leaves it out.
+        home.listPopup = all.Where(p => p != home.popupLevel).ToArray();
         Hide(popups.ToArray());
         Hide(shadowFloor, shadowGame, shadowSetting);
     }
