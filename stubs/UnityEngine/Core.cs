@@ -76,7 +76,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get; internal set; }
-        public static float time { get; internal set; }
     }
 
     public static class Screen
@@ -91,7 +90,7 @@ namespace UnityEngine
         }
     }
 
-    public enum KeyCode { None, Escape, Home, Menu, Return, Space }
+    public enum KeyCode { None, Escape, Home, Menu }
 
     public static class Input
     {
@@ -100,7 +99,7 @@ namespace UnityEngine
         public static bool GetKey(KeyCode key) => Engine.keys.Contains(key);
     }
 
-    public enum RuntimePlatform { LinuxPlayer, WindowsPlayer, OSXPlayer, Android, IPhonePlayer }
+    public enum RuntimePlatform { LinuxPlayer, Android }
 
     public enum SystemLanguage { English, Vietnamese }
 

@@ -161,7 +161,6 @@ namespace UnityEngine
             frame++;
             time += deltaTime;
             Time.deltaTime = deltaTime;
-            Time.time = (float)time;
             if (mouseDownTarget != null) { Send(mouseDownTarget, "OnMouseDown"); mouseDownTarget = null; }
             if (mouseUpTarget != null) { Send(mouseUpTarget, "OnMouseUp"); mouseUpTarget = null; }
             for (int i = 0; i < behaviours.Count; i++)

@@ -34,24 +34,13 @@ namespace UnityEngine
 
         public override string ToString() => name;
 
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            return Instantiate(original, Vector3.zero, Quaternion.identity, false);
-        }
-
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            return Instantiate(original, position, rotation, true);
-        }
-
-        static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, bool place) where T : Object
         {
             GameObject source = original is Component c ? c.gameObject : original as GameObject;
             var map = new Dictionary<object, object>();
             GameObject copy = CloneTree(source, null, map);
             copy.name = source.name + "(Clone)";
-            if (place) copy.transform.position = position;
-            else copy.transform.localPosition = source.transform.position;
+            copy.transform.position = position;
             foreach (var pair in map)
                 if (pair.Key is Component from) CopyFields(from, (Component)pair.Value, map);
             Engine.ActivateTree(copy);
@@ -193,13 +182,6 @@ namespace UnityEngine
             foreach (var c in t.gameObject.components)
                 if (c is T found) list.Add(found);
             for (int i = 0; i < t.childCount; i++) Collect(t.GetChild(i), list, includeInactive);
-        }
-
-        public static GameObject Find(string name)
-        {
-            foreach (var go in Engine.Objects)
-                if (go.name == name && go.activeInHierarchy) return go;
-            return null;
         }
     }
 
