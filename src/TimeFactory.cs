@@ -8,7 +8,6 @@
  */
 using UnityEngine;
 using System.Collections;
-using System;
 using Core.Services;
 using Core.DataObject;
 
@@ -61,16 +60,14 @@ public class TimeFactory : Singleton<TimeFactory>
     /// </summary>
     public void SaveTime(string step, int second)
     {
-        DateTime timenow = DateTime.UtcNow.AddSeconds(-second);
-        string time = timenow.Day + ":" + timenow.Hour + ":" + timenow.Minute + ":" + timenow.Second;
-        PlayerPrefs.SetString("timefactory" + idLand + step, time);
+        SavedTime.Save("timefactory" + idLand + step, second);
     }
 
     public void LoadTime()
     {
         if (landManager.idStatesBuild == 1 && PlayerPrefs.HasKey("timefactory" + idLand + "build"))
         {
-            timeRemaining = landManager.timeHarvest - LoadSecond("build");
+            timeRemaining = landManager.timeHarvest - SavedTime.SecondsSince("timefactory" + idLand + "build");
         }
         else if (landManager.idStatesBuild >= 2)
         {
@@ -78,7 +75,7 @@ public class TimeFactory : Singleton<TimeFactory>
             {
                 SaveTime("product", 0);
             }
-            int time = LoadSecond("product");
+            int time = SavedTime.SecondsSince("timefactory" + idLand + "product");
             int number = LoadNumberItem() + time / landManager.timeHarvestMax;
             if (number > landManager.numberItemMax)
             {
@@ -88,30 +85,6 @@ public class TimeFactory : Singleton<TimeFactory>
             SaveTime("product", time % landManager.timeHarvestMax);
             timeRemaining = landManager.timeHarvestMax - time % landManager.timeHarvestMax;
         }
-    }
-
-    int LoadSecond(string step)
-    {
-        string[] temp = PlayerPrefs.GetString("timefactory" + idLand + step).Split(':');
-        int day = 1, hour = 0, minute = 0, second = 0;
-        try
-        {
-            day = int.Parse(temp[0]);
-            hour = int.Parse(temp[1]);
-            minute = int.Parse(temp[2]);
-            second = int.Parse(temp[3]);
-        }
-        catch (Exception)
-        { }
-
-        DateTime timenow = DateTime.UtcNow;
-        int time = timenow.Day * 86400 + timenow.Hour * 3600 + timenow.Minute * 60 + timenow.Second - (day * 86400 + hour * 3600 + minute * 60 + second);
-        if (time < 0)
-        {
-            DateTime previousMonth = timenow.AddMonths(-1);
-            time += DateTime.DaysInMonth(previousMonth.Year, previousMonth.Month) * 86400;
-        }
-        return time;
     }
 
     void FinishBuild()

@@ -7,7 +7,6 @@
  */
 using UnityEngine;
 using System.Collections;
-using System;
 using Core.Sercives;
 
 public class TimeStable : Singleton<TimeStable>
@@ -58,56 +57,13 @@ public class TimeStable : Singleton<TimeStable>
 
     public void SaveTime()
     {
-        DateTime timenow1 = DateTime.UtcNow;
-        int day = timenow1.Day;
-        int hour = timenow1.Hour;
-        int minute = timenow1.Minute;
-        int second = timenow1.Second;
-        string time = day + ":" + hour + ":" + minute + ":" + second;
-        PlayerPrefs.SetString("timestable" + idStable + "product", time + "");
+        SavedTime.Save("timestable" + idStable + "product", 0);
     }
 
     public void LoadTime()
     {
-        string time = PlayerPrefs.GetString("timestable" + idStable + "product");
-        int day = 1, hour = 0, minute = 0, second = 0;
-        if (time.Equals(string.Empty)) return;
-        string[] temp = time.Split(':');
-
-        try
-        {
-            day = int.Parse(temp[0]);
-            hour = int.Parse(temp[1]);
-            minute = int.Parse(temp[2]);
-            second = int.Parse(temp[3]);
-        }
-        catch (Exception)
-        { }
-
-        DateTime timenow = DateTime.UtcNow;
-        int day1 = timenow.Day;
-        int hour1 = timenow.Hour;
-        int minute1 = timenow.Minute;
-        int second1 = timenow.Second;
-
-        int secondBefore = day * 86400 + hour * 3600 + minute * 60 + second;
-        int secondNow = day1 * 86400 + hour1 * 3600 + minute1 * 60 + second1;
-
-        int timeNow = 0;
-        if (!finishBuild)
-        {
-            timeNow = secondNow - secondBefore;
-            // A start time late in the previous month reads as a later day number than today.
-            if (timeNow < 0)
-            {
-                DateTime previousMonth = timenow.AddMonths(-1);
-                timeNow += DateTime.DaysInMonth(previousMonth.Year, previousMonth.Month) * 86400;
-            }
-        }
-        else
-        {
-            timeNow = timeEnd + 10;
-        }
+        if (PlayerPrefs.GetString("timestable" + idStable + "product").Equals(string.Empty)) return;
+        int timeNow = finishBuild ? timeEnd + 10 : SavedTime.SecondsSince("timestable" + idStable + "product");
 
         if (timeNow >= timeEnd)
         {

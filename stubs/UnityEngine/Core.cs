@@ -157,8 +157,6 @@ namespace UnityEngine
 
         public static void DeleteKey(string key) { dirty |= values.Remove(key); }
 
-        public static void DeleteAll() { values.Clear(); dirty = true; Save(); }
-
         static void Set(string key, string value) { values[key] = value; dirty = true; }
 
         public static void Save()
@@ -186,12 +184,8 @@ namespace UnityEngine
         /// <summary>A text asset of that name from the Resources folder beside the game, or null.</summary>
         public static Object Load(string path)
         {
-            string folder = Path.Combine(AppContext.BaseDirectory, "Resources");
-            foreach (string ext in new[] { ".json", ".txt", ".bytes" })
-            {
-                string file = Path.Combine(folder, path + ext);
-                if (File.Exists(file)) return new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) };
-            }
+            string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".json");
+            if (File.Exists(file)) return new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) };
             return null;
         }
 

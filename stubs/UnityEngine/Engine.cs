@@ -299,7 +299,7 @@ namespace UnityEngine
         }
 
         /// <summary>Sends a message to every script on the object, as Unity's SendMessage does.</summary>
-        public static void Send(GameObject go, string message)
+        static void Send(GameObject go, string message)
         {
             foreach (var c in go.components.ToArray())
                 if (c is MonoBehaviour mono && mono.isActiveAndEnabled) Invoke(mono, message);
