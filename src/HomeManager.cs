@@ -469,13 +469,13 @@ public class HomeManager : Singleton<HomeManager> {
 		}
 	}
 	public void CheckUpdate(){
-		if (levelManager.numberLevel >= 10 && levelManager.numberLevel < 20) {
+		if (levelManager.numberLevel >= 10 && (levelManager.numberLevel < 20 || numberLevelHome == 1)) {
 			popupLevel_btnUpdateHome [0].SetActive (true);
 			popupLevel_btnUpdateHome [1].SetActive (false);
 			popupLevel_btnUpdateHomeLock [0].SetActive (false);
 			popupLevel_btnUpdateHomeLock [1].SetActive (true);
 			popupLevel_btnUpdateHome [0].transform.GetChild (1).GetComponent<Image> ().sprite = listSpriteHome [1];
-		} else if (levelManager.numberLevel >= 20 && numberLevelHome == 2) {
+		} else if (levelManager.numberLevel >= 20 && numberLevelHome >= 2) {
 			popupLevel_btnUpdateHome [0].SetActive (true);
 			popupLevel_btnUpdateHome [1].SetActive (true);
 			popupLevel_btnUpdateHomeLock [0].SetActive (false);

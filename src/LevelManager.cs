@@ -41,10 +41,10 @@ public class LevelManager : Singleton<LevelManager> {
 		}
 	}
 	public void LoadDataLevel(int value){
-		statsManager.numberStarUp += numberLevel * 10;
-		statsManager.numberWoodMax += numberLevel * 10;
-		statsManager.numberStoneMax += numberLevel * 10;
-		statsManager.numberWaterMax += numberLevel * 10;
+		statsManager.numberStarUp += value * 10;
+		statsManager.numberWoodMax += value * 10;
+		statsManager.numberStoneMax += value * 10;
+		statsManager.numberWaterMax += value * 10;
 		switch (value) {
 		case 1:
 			listLandFactory [0].SetActive (true);listLandFactory [1].SetActive (true);listLandFactory [2].SetActive (true);

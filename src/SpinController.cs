@@ -101,11 +101,10 @@ public class SpinController : MonoBehaviour {
 
 	public void RotateSpin(){
 		if (countSpin < 1) {
+			float angleBefore = spin.transform.eulerAngles.z;
 			spin.transform.Rotate (0f, 0f, -Time.deltaTime * 100);
-			if(spin.transform.eulerAngles.z >= 358.6f){
-				if (spin.transform.eulerAngles.z <= 359.4f) {
-					countSpin ++;
-				}
+			if(spin.transform.eulerAngles.z > angleBefore){
+				countSpin ++;
 			}
 		} else {
 			if (spin.transform.eulerAngles.z > (angleGift - 1) && spin.transform.eulerAngles.z < (angleGift + 1)) {

@@ -80,6 +80,11 @@ public class TimeTree : Singleton<TimeTree>
             if (!finishBuild)
             {
                 timeNow = secondNow - secondBefore;
+                if (timeNow < 0)
+                {
+                    DateTime previousMonth = timenow.AddMonths(-1);
+                    timeNow += DateTime.DaysInMonth(previousMonth.Year, previousMonth.Month) * 86400;
+                }
             }
             else
             {

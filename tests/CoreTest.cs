@@ -232,6 +232,9 @@ public class CoreTest : FarmTest
             var label = new GUIText { fontSize = 10 };
             Utils.SetReSizeFont(label);
             Assert.Equal(20, label.fontSize);
+            Screen.SetResolution(800, 480, true);
+            Utils.SetReSizeFont(label);
+            Assert.Equal(10, label.fontSize);
         }
         finally { Screen.SetResolution(800, 480, true); }
 

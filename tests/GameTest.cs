@@ -54,6 +54,13 @@ public class GameTest : FarmTest
         Assert.Equal("clip14", farm.Get<ControllerSound>().audio3.clip.name);
         string shown = Text("txtNumberGift");
 
+        // At 60 frames a second the wheel also stops and pays.
+        Stats.numberGold = 100;
+        farm.Press("SpinController", "BtnSpin");
+        Engine.Run(5.5f, 1f / 60f);
+        Assert.False(farm.Get<SpinController>().checkSpin);
+        shown = Text("txtNumberGift");
+
         Stats.numberGold = 99;
         farm.Press("SpinController", "BtnSpin");
         Assert.Equal(99, Stats.numberGold);
@@ -103,6 +110,9 @@ public class GameTest : FarmTest
         Assert.Equal("2", Text("txtLevel"));
         Assert.Equal("0/120", Text("txtStar"));
         Assert.True(farm.Stables[1].activeSelf && farm.Lands[3].activeSelf);
+        // Each level applied again at load adds its own level's ten.
+        Level.LoadDataLevel(1);
+        Assert.Equal(130, Stats.numberStarUp);
     }
 
     [Fact]
@@ -142,6 +152,17 @@ public class GameTest : FarmTest
         Assert.False(farm.Find("popupLevel_effectUpdate1").activeSelf);
         farm.Press("HomeManager", "BtnLevelUp", 0);
         Assert.True(IsOpen("inforLevel"));
+
+        // From level 20 the house at 1 still offers its first upgrade, and the house at 3 shows both.
+        PlayerPrefs.SetInt("levelManagernumberLevel", 20);
+        PlayerPrefs.SetInt("homeManagernumberLevelHome", 1);
+        farm = farm.Restart();
+        farm.Tap("Home");
+        Assert.True(farm.Find("btnUpdateHome0").activeSelf && farm.Find("btnUpdateHomeLock1").activeSelf);
+        PlayerPrefs.SetInt("homeManagernumberLevelHome", 3);
+        farm = farm.Restart();
+        farm.Tap("Home");
+        Assert.True(farm.Find("btnUpdateHome0").activeSelf && farm.Find("btnUpdateHome1").activeSelf);
     }
 
     [Fact]

@@ -95,6 +95,12 @@ public class StoreTest : FarmTest
 
         farm.Wait(56f);
         Assert.True(tree0.checkAdult);
+
+        // A tree cut on the last day of last month is ripe when the farm opens this month.
+        DateTime cut = DateTime.UtcNow.AddDays(-DateTime.UtcNow.Day);
+        PlayerPrefs.SetString("timetree" + tree0.idType + "starttime" + tree0.idTree, cut.Day + ":" + cut.Hour + ":" + cut.Minute + ":" + cut.Second);
+        farm = farm.Restart();
+        Assert.True(farm.Trees[0].GetComponent<TreeController>().checkAdult);
     }
 
     [Fact]

@@ -143,7 +143,7 @@ namespace Core.Services
 								 
 								if (!PlayerPrefs.HasKey (GlobalData.FieldVariables.active + jd ["field"] [i] ["id"].ToString () + string.Empty)) {
 										
-										if (Utils.IsBool (jd ["field"] [i] ["id"].ToString ())) {
+										if (Utils.IsBool (jd ["field"] [i] ["active"].ToString ())) {
 												fieldactives.Add (Utils.GetInt (jd ["field"] [i] ["id"].ToString ()));
 										}
 								

@@ -302,7 +302,7 @@ namespace Core.Services
 								
 								if (!PlayerPrefs.HasKey (GlobalData.FactoryVariables.actived + jd ["landfactory"] [i] ["id"].ToString () + string.Empty)) {
 										
-										if (Utils.IsBool (jd ["landfactory"] [i] ["id"].ToString ())) {
+										if (Utils.IsBool (jd ["landfactory"] [i] ["active"].ToString ())) {
 												factoryactives.Add (Utils.GetInt (jd ["landfactory"] [i] ["id"].ToString ()));
 										}
 										

@@ -197,12 +197,12 @@ namespace Core.Util
             float width = Screen.width;
             float height = Screen.height;
 
-            // The font multiplier is the width over 800, halved and cut to a whole number: a
-            // 3200-pixel-wide screen gives 4, then 2, which doubles the font size.
+            // The font multiplier is the width over 800, halved: a 3200-pixel-wide screen gives 4,
+            // then 2, which doubles the font size; the size is cut to a whole number.
             float scaleWidth = width / 800f;
 
             int fontSize = guiText.fontSize;
-            fontSize = fontSize * (int)(scaleWidth / 2);
+            fontSize = (int)(fontSize * (scaleWidth / 2));
 
             guiText.fontSize = fontSize;
         }
