@@ -49,10 +49,10 @@ public class FieldManager : Singleton<FieldManager>
     // Use this for initialization
     void Start()
     {
-        storeManager = Singleton<StoreManager>.Instance;
-        statsManager = Singleton<StatsManager>.Instance;
-        controllerSound = Singleton<ControllerSound>.Instance;
-        popupFieldController = Singleton<PopupFieldController>.Instance;
+        storeManager = StoreManager.Instance;
+        statsManager = StatsManager.Instance;
+        controllerSound = ControllerSound.Instance;
+        popupFieldController = PopupFieldController.Instance;
         field = new Field();
         fieldServices = new FieldServices();
         field = fieldServices.getFieldById(idField);
@@ -93,16 +93,16 @@ public class FieldManager : Singleton<FieldManager>
                     if (idStatusField == 0)
                     {
                         // Planting is allowed only past tutorial step 10 or at exactly step 3.
-                        if (Singleton<Guide>.Instance.idStep > 10 || Singleton<Guide>.Instance.idStep == 3)
+                        if (Guide.Instance.idStep > 10 || Guide.Instance.idStep == 3)
                         {
                             // The target field id must be set before BtnPlant, which is passed the
                             // controller's current idPlant.
                             popupFieldController.idField = idField;
                             popupFieldController.BtnPlant(popupFieldController.idPlant);
                             StartCoroutine(delayOnPopup());
-                            if (Singleton<Guide>.Instance.idStep == 3)
+                            if (Guide.Instance.idStep == 3)
                             {
-                                Singleton<Guide>.Instance.animOutPopup(Singleton<Guide>.Instance.popupGuide1);
+                                Guide.Instance.animOutPopup(Guide.Instance.popupGuide1);
                             }
                         }
                     }
@@ -129,10 +129,10 @@ public class FieldManager : Singleton<FieldManager>
                         // timefield3product for field 3.
                         PlayerPrefs.DeleteKey("timefield"+idField+"product");
                         statsManager.AddStats(0, idPlant +1);
-                        if (Singleton<Guide>.Instance.idStep == 5)
+                        if (Guide.Instance.idStep == 5)
                         {
-                            Singleton<Guide>.Instance.idStep = 6;
-                            Singleton<Guide>.Instance.StepGuide();
+                            Guide.Instance.idStep = 6;
+                            Guide.Instance.StepGuide();
                         }
                     }
                 }

@@ -34,7 +34,7 @@ public class Guide : Singleton<Guide>
 
     void Start()
     {
-        controllerSound = Singleton<ControllerSound>.Instance;
+        controllerSound = ControllerSound.Instance;
         idStep = PlayerPrefs.GetInt("GuideidStep");
         if (idStep == 0)
         {
@@ -142,7 +142,7 @@ public class Guide : Singleton<Guide>
                 PlayerPrefs.SetInt("GuideidStep", idStep);
                 popupGuide0.SetActive(false);
                 popupGuide1.SetActive(false);
-                Singleton<HomeManager>.Instance.OnPopupLevel();
+                HomeManager.Instance.OnPopupLevel();
                 break;
         }
     }
@@ -202,13 +202,13 @@ public class Guide : Singleton<Guide>
     {
         yield return new WaitForSeconds(3);
         animOutPopup(popupGuide1);
-        Singleton<SettingController>.Instance.checkClick = true;
+        SettingController.Instance.checkClick = true;
         yield return new WaitForSeconds(1.1f);
 
         cam.transform.DOMove(new Vector3(posStore.position.x, posStore.position.y, -10), 1, false).SetEase(Ease.Linear);
 
         yield return new WaitForSeconds(1.1f);
-        Singleton<SettingController>.Instance.checkClick = false;
+        SettingController.Instance.checkClick = false;
         idStep = 7;
         StepGuide();
     }

@@ -103,7 +103,7 @@ public class HomeManager : Singleton<HomeManager> {
 			popupLevel_TxtWood.text = "Chứa: " + statsManager.numberWoodMax;
 			popupLevel_TxtStone.text = "Chứa: " + statsManager.numberStoneMax;
 			popupLevel_TxtWater.text = "Chứa: " + statsManager.numberWaterMax;
-			switch (Singleton<LevelManager>.Instance.numberLevel) {
+			switch (LevelManager.Instance.numberLevel) {
 			case 1:
 				popupLevel_TxtNewUpdate0.text = "+ Lúa, Khoai tây";
 				popupLevel_TxtNewUpdate1.text = "+ Chuồng gà";
@@ -265,7 +265,7 @@ public class HomeManager : Singleton<HomeManager> {
 			popupLevel_TxtWood.text = "Max: " + statsManager.numberWoodMax;
 			popupLevel_TxtStone.text = "Max: " + statsManager.numberStoneMax;
 			popupLevel_TxtWater.text = "Max: " + statsManager.numberWaterMax;
-			switch (Singleton<LevelManager>.Instance.numberLevel) {
+			switch (LevelManager.Instance.numberLevel) {
 			case 1:
 				popupLevel_TxtNewUpdate0.text = "+ Rice, Potato";
 				popupLevel_TxtNewUpdate1.text = "+ Hencoop";

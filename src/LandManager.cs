@@ -53,10 +53,10 @@ public class LandManager : Singleton<LandManager> {
 	public Sprite[] listSpriteIconItem;
 
 	void Start () {
-		farmManager = Singleton<FarmManager>.Instance;
-		statsManager = Singleton<StatsManager>.Instance;
-		controllerSound = Singleton<ControllerSound>.Instance;
-		popupFactoryController = Singleton<PopupFactoryController>.Instance;
+		farmManager = FarmManager.Instance;
+		statsManager = StatsManager.Instance;
+		controllerSound = ControllerSound.Instance;
+		popupFactoryController = PopupFactoryController.Instance;
 
 		factory = new Factory();
 		factorySV = new LandFactoryServices();

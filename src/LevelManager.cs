@@ -12,10 +12,10 @@ public class LevelManager : Singleton<LevelManager> {
 	HomeManager homeManager;
 	Save save;
 	void Start(){
-		controllerSound = Singleton<ControllerSound>.Instance;
-		statsManager = Singleton<StatsManager>.Instance;
-		homeManager = Singleton<HomeManager>.Instance;
-		save = Singleton<Save>.Instance;
+		controllerSound = ControllerSound.Instance;
+		statsManager = StatsManager.Instance;
+		homeManager = HomeManager.Instance;
+		save = Save.Instance;
 		StartCoroutine(delayLoad());
 	}
 	IEnumerator delayLoad(){
@@ -35,7 +35,7 @@ public class LevelManager : Singleton<LevelManager> {
 			numberLevel++;
 			statsManager.MinusStats (0, statsManager.numberStarUp);
 			LoadDataLevel (numberLevel);
-			Singleton<UIManager>.Instance.UpdateUITextLevel ();
+			UIManager.Instance.UpdateUITextLevel ();
 			homeManager.OnPopupLevel ();
 			save.SaveLevel ();
 		}
@@ -139,7 +139,7 @@ public class LevelManager : Singleton<LevelManager> {
 	}
 	public void BtnPopupLevel(){
 		controllerSound.Sound1 (1);
-		if (Singleton<Guide>.Instance.idStep > 10) {
+		if (Guide.Instance.idStep > 10) {
 			StartCoroutine (homeManager.delayOnPopup ());
 		}
 	}

@@ -31,8 +31,8 @@ public class PopupFactoryController : Singleton<PopupFactoryController>
 
     void Start()
     {
-        controllerSound = Singleton<ControllerSound>.Instance;
-        statsManager = Singleton<StatsManager>.Instance;
+        controllerSound = ControllerSound.Instance;
+        statsManager = StatsManager.Instance;
         factory = new Factory();
         factorySV = new LandFactoryServices();
     }
@@ -153,7 +153,7 @@ public class PopupFactoryController : Singleton<PopupFactoryController>
         LoadFactory(idFactory);
         // The second level opens at level 12 + type and the third at 22 + type.
         int level = idStatesBuild == 2 ? 12 + idFactory : 22 + idFactory;
-        if (idStatesBuild < 4 && Singleton<LevelManager>.Instance.numberLevel >= level && statsManager.numberGold >= goldUpgrade)
+        if (idStatesBuild < 4 && LevelManager.Instance.numberLevel >= level && statsManager.numberGold >= goldUpgrade)
         {
             controllerSound.Sound3(14);
             statsManager.MinusStats(1, goldUpgrade);
@@ -196,7 +196,7 @@ public class PopupFactoryController : Singleton<PopupFactoryController>
 
     IEnumerator delayOffPopup(GameObject popup)
     {
-        if (Singleton<Guide>.Instance.idStep > 10)
+        if (Guide.Instance.idStep > 10)
         {
             BitBenderGames.MobileTouchCamera.camFollowFactor = 8f;
         }

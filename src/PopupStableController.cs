@@ -55,12 +55,12 @@ public class PopupStableController : Singleton<PopupStableController>{
 
 	// Use this for initialization
 	void Start () {
-		controllerSound = Singleton<ControllerSound>.Instance;
+		controllerSound = ControllerSound.Instance;
 
 		stable = new Stable ();
 		stableServices = new StableServices ();
 
-		statsManager = Singleton<StatsManager>.Instance;
+		statsManager = StatsManager.Instance;
 
 		StartCoroutine (delayLoad ());
 	}
@@ -267,7 +267,7 @@ public class PopupStableController : Singleton<PopupStableController>{
 	}
 
 	public void BtnNumberPet(int value){
-		if (Singleton<LevelManager>.Instance.numberLevel < 17) {
+		if (LevelManager.Instance.numberLevel < 17) {
 			if (value > 0) {
 				if (numberPet < 1) {
 					numberPet += value;
@@ -277,7 +277,7 @@ public class PopupStableController : Singleton<PopupStableController>{
 					numberPet += value;
 				}
 			}
-		} else if (Singleton<LevelManager>.Instance.numberLevel >= 17 && Singleton<LevelManager>.Instance.numberLevel < 27) {
+		} else if (LevelManager.Instance.numberLevel >= 17 && LevelManager.Instance.numberLevel < 27) {
 			if (value > 0) {
 				if (numberPet < 2) {
 					numberPet += value;
@@ -355,7 +355,7 @@ public class PopupStableController : Singleton<PopupStableController>{
 
 	IEnumerator delayOffPopup(){
 		if (!checkClick) {
-			if (Singleton<Guide>.Instance.idStep > 10) {
+			if (Guide.Instance.idStep > 10) {
 				BitBenderGames.MobileTouchCamera.camFollowFactor = 8f;
 			}
 			shadowFloor.GetComponent<Animator> ().SetTrigger ("dawn");

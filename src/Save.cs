@@ -8,10 +8,10 @@ public class Save : Singleton<Save>
     HomeManager homeManager;
     void Start()
     {
-        statsManager = Singleton<StatsManager>.Instance;
-        storeManager = Singleton<StoreManager>.Instance;
-        levelManager = Singleton<LevelManager>.Instance;
-        homeManager = Singleton<HomeManager>.Instance;
+        statsManager = StatsManager.Instance;
+        storeManager = StoreManager.Instance;
+        levelManager = LevelManager.Instance;
+        homeManager = HomeManager.Instance;
     }
 
     public void SaveStats()

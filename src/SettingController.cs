@@ -48,7 +48,7 @@ public class SettingController : Singleton<SettingController>{
 
 	// Use this for initialization
 	void Start () {
-		controllerSound = Singleton<ControllerSound>.Instance;
+		controllerSound = ControllerSound.Instance;
 	}
 
 	public void BtnSetting(){

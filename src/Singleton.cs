@@ -13,9 +13,9 @@ public abstract class Singleton<T> : MonoBehaviour where T : Singleton<T>
   protected virtual void Awake()
   {
     //if Instance hasn't been set yet, we grab it from this object
-    if(Singleton<T>.Instance == null)
+    if(Instance == null)
     {
-      Singleton<T>.Instance = (T) this;
+      Instance = (T) this;
     }
   }
 }

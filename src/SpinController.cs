@@ -42,8 +42,8 @@ public class SpinController : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		statsManager = Singleton<StatsManager>.Instance;
-		controllerSound = Singleton<ControllerSound>.Instance;
+		statsManager = StatsManager.Instance;
+		controllerSound = ControllerSound.Instance;
 	}
 
 	// Update is called once per frame
@@ -54,13 +54,13 @@ public class SpinController : MonoBehaviour {
 
 		if (Application.platform == RuntimePlatform.Android) {
 			if (Input.GetKey (KeyCode.Home) || Input.GetKey (KeyCode.Escape) || Input.GetKey (KeyCode.Menu)) {
-				Singleton<SettingController>.Instance.BtnExit ();
+				SettingController.Instance.BtnExit ();
 			}
 		}
 	}
 
 	public void BtnShowSpin(){
-		if (!popupSpin.activeSelf && Singleton<Guide>.Instance.idStep > 10) {
+		if (!popupSpin.activeSelf && Guide.Instance.idStep > 10) {
 			if (Application.systemLanguage.ToString () == "Vietnamese") {
 				txtNameSpin.text = "Vòng Quay";
 			} else {
@@ -168,7 +168,7 @@ public class SpinController : MonoBehaviour {
 	}
 
 	IEnumerator delayOffPopup(GameObject popup){
-		if (Singleton<Guide>.Instance.idStep > 10) {
+		if (Guide.Instance.idStep > 10) {
 			BitBenderGames.MobileTouchCamera.camFollowFactor = 8f;
 		}
 		shadowFloor.GetComponent<Animator> ().SetTrigger ("dawn");

@@ -36,10 +36,10 @@ public class StableManager : Singleton<StableManager> {
 	public Sprite[] listSpriteIconEff;
 	
 	void Start () {
-		controllerSound = Singleton<ControllerSound>.Instance;
-		storeManager = Singleton<StoreManager>.Instance;
-		statsManager = Singleton<StatsManager>.Instance;
-		popupStableController = Singleton<PopupStableController>.Instance;
+		controllerSound = ControllerSound.Instance;
+		storeManager = StoreManager.Instance;
+		statsManager = StatsManager.Instance;
+		popupStableController = PopupStableController.Instance;
 
 		stable				= new Stable();
 		stableServices		= new Core.Sercives.StableServices();

@@ -22,8 +22,8 @@ public class StatsManager : Singleton<StatsManager> {
 	public GameObject effectBtnLevel;
 	
 	void Start () {
-		uIManager = Singleton<UIManager>.Instance;
-		save = Singleton<Save>.Instance;
+		uIManager = UIManager.Instance;
+		save = Save.Instance;
 		StartCoroutine(delayLoad());
 	}
 

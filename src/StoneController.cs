@@ -27,9 +27,9 @@ public class StoneController : Singleton<StoneController> {
 	public Text txtNumberExplosives;
 
 	void Start () {
-		controllerSound = Singleton<ControllerSound>.Instance;
-		statsManager = Singleton<StatsManager>.Instance;
-		storeManager = Singleton<StoreManager>.Instance;
+		controllerSound = ControllerSound.Instance;
+		statsManager = StatsManager.Instance;
+		storeManager = StoreManager.Instance;
 	}
 
 	void Update () {

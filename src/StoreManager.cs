@@ -57,10 +57,10 @@ public class StoreManager : Singleton<StoreManager> {
 	public Text[] txtNumberItem;
 
 	void Start () {
-		uIManager = Singleton<UIManager>.Instance;
-		save = Singleton<Save>.Instance;
-		statsManager = Singleton<StatsManager>.Instance;
-		controllerSound = Singleton<ControllerSound>.Instance;
+		uIManager = UIManager.Instance;
+		save = Save.Instance;
+		statsManager = StatsManager.Instance;
+		controllerSound = ControllerSound.Instance;
 		StartCoroutine(delayLoad());
 	}
 
@@ -143,7 +143,7 @@ public class StoreManager : Singleton<StoreManager> {
 	}
 
 	public void BtnShowMarket() {
-		if (!popupMarket.activeSelf && (Singleton<Guide>.Instance.idStep > 10 || Singleton<Guide>.Instance.idStep == 7)) {
+		if (!popupMarket.activeSelf && (Guide.Instance.idStep > 10 || Guide.Instance.idStep == 7)) {
 			for (int i = 0; i < listPopup.Length; i++) {
 				listPopup [i].SetActive (false);
 			}
@@ -163,9 +163,9 @@ public class StoreManager : Singleton<StoreManager> {
 			controllerSound.Sound1 (2);
 			statsManager.AddStats(1, count * listPriceSell [id]);
 			MinusStore(id, count);
-			if (Singleton<Guide>.Instance.idStep == 7) {
-				Singleton<Guide>.Instance.idStep = 9;
-				Singleton<Guide>.Instance.StepGuide();
+			if (Guide.Instance.idStep == 7) {
+				Guide.Instance.idStep = 9;
+				Guide.Instance.StepGuide();
 			}
 		} else {
 			controllerSound.Sound1 (3);
@@ -173,7 +173,7 @@ public class StoreManager : Singleton<StoreManager> {
 	}
 
 	public void BtnBuy(int id) {
-		if (statsManager.numberGold >= listPriceBuy [id - 18] && (id != 21 || Singleton<LevelManager>.Instance.numberLevel >= 12)) {
+		if (statsManager.numberGold >= listPriceBuy [id - 18] && (id != 21 || LevelManager.Instance.numberLevel >= 12)) {
 			controllerSound.Sound1 (2);
 			statsManager.MinusStats(1, listPriceBuy [id - 18]);
 			AddStore(id, 1);
@@ -197,7 +197,7 @@ public class StoreManager : Singleton<StoreManager> {
 	}
 
 	IEnumerator delayOffPopup(GameObject popup){
-		if (Singleton<Guide>.Instance.idStep > 10) {
+		if (Guide.Instance.idStep > 10) {
 			BitBenderGames.MobileTouchCamera.camFollowFactor = 8f;
 		}
 		shadowFloor.GetComponent<Animator> ().SetTrigger ("dawn");

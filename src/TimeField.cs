@@ -125,10 +125,10 @@ public class TimeField : Singleton<TimeField>
         FieldManager fieldManager = gameObject.GetComponent<FieldManager>();
         fieldManager.idStatusField = 2;
         fieldServices.SaveFieldActived(idField, true, idPlant, fieldManager.idStatusField, gameObject.transform.GetChild(0).gameObject.activeSelf);
-        if (Singleton<Guide>.Instance.idStep == 4)
+        if (Guide.Instance.idStep == 4)
         {
-            Singleton<Guide>.Instance.idStep = 5;
-            Singleton<Guide>.Instance.StepGuide();
+            Guide.Instance.idStep = 5;
+            Guide.Instance.StepGuide();
         }
     }
 

@@ -30,10 +30,10 @@ public class TreeController : Singleton<TreeController>
 
     void Start()
     {
-        controllerSound = Singleton<ControllerSound>.Instance;
-        statsManager = Singleton<StatsManager>.Instance;
-        storeManager = Singleton<StoreManager>.Instance; 
-        levelManager = Singleton<LevelManager>.Instance; 
+        controllerSound = ControllerSound.Instance;
+        statsManager = StatsManager.Instance;
+        storeManager = StoreManager.Instance; 
+        levelManager = LevelManager.Instance; 
     }
 
     void Update()

@@ -19,9 +19,9 @@ public class UIManager : Singleton<UIManager> {
 
 	// Use this for initialization
 	void Start () {
-		statsManager = Singleton<StatsManager>.Instance;
-		storeManager = Singleton<StoreManager>.Instance;
-		levelManager = Singleton<LevelManager>.Instance;
+		statsManager = StatsManager.Instance;
+		storeManager = StoreManager.Instance;
+		levelManager = LevelManager.Instance;
 		StartCoroutine (delayLoad ());
 		if (Application.systemLanguage.ToString () == "Vietnamese") {
 			txtMarket.text = "Chợ Quê";
@@ -33,7 +33,7 @@ public class UIManager : Singleton<UIManager> {
 	IEnumerator delayLoad(){
 		yield return new WaitForSeconds (0.1f);
 
-		Singleton<Save>.Instance.LoadStats ();
+		Save.Instance.LoadStats ();
 		UpdateUITextStats ();
 		UpdateUITextLevel ();
 	}
