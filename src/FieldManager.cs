@@ -114,7 +114,7 @@ public class FieldManager : Singleton<FieldManager>
                         this.gameObject.transform.GetChild(0).GetComponent<SpriteRenderer>().sprite = null;
                         this.gameObject.transform.GetChild(0).gameObject.SetActive(false);
                         // apply effect
-                        eff = (GameObject)Instantiate(effectHarvest, this.gameObject.transform.position, Quaternion.identity);
+                        eff = Instantiate(effectHarvest, this.gameObject.transform.position, Quaternion.identity);
                         Instantiate(effectHarvest1, this.gameObject.transform.position, Quaternion.identity);
                         eff.transform.GetChild(0).GetComponent<SpriteRenderer>().sprite = listSpriteIconEff[idPlant];
                         eff.transform.GetChild(1).GetComponent<SpriteRenderer>().sprite = listSpriteIconEff[idPlant];

@@ -59,27 +59,27 @@ namespace Core.Dialog
         /// </summary>
         public void RunAnimation(Vector2 end, float duration, UnityAction action)
         {
-            ShortcutExtensions46.DOAnchorPos(rectTransform, end, duration).OnComplete(() => { action(); });
+            rectTransform.DOAnchorPos(end, duration).OnComplete(() => { action(); });
         }
 
         public void RunAnimationX(float end, float duration, UnityAction action = null)
         {
-            ShortcutExtensions46.DOAnchorPosX(rectTransform, end, duration).OnComplete(() => { action?.Invoke(); });
+            rectTransform.DOAnchorPosX(end, duration).OnComplete(() => { action?.Invoke(); });
         }
 
         public void RunAnimationY(float end, float duration, UnityAction action = null)
         {
-            ShortcutExtensions46.DOAnchorPosY(rectTransform, end, duration).OnComplete(() => { action?.Invoke(); });
+            rectTransform.DOAnchorPosY(end, duration).OnComplete(() => { action?.Invoke(); });
         }
 
         public void RunAnimationYObject(RectTransform rec, float end, float duration, UnityAction action = null)
         {
-            ShortcutExtensions46.DOAnchorPosY(rec, end, duration).OnComplete(() => { action?.Invoke(); });
+            rec.DOAnchorPosY(end, duration).OnComplete(() => { action?.Invoke(); });
         }
 
         public void RunAnimationXObject(RectTransform rec, float end, float duration, UnityAction action = null)
         {
-            ShortcutExtensions46.DOAnchorPosX(rec, end, duration).OnComplete(() => { action?.Invoke(); });
+            rec.DOAnchorPosX(end, duration).OnComplete(() => { action?.Invoke(); });
         }
 
         #endregion
@@ -100,17 +100,17 @@ namespace Core.Dialog
 
         public void RunAni(Vector2 end, float duration, string key)
         {
-            ShortcutExtensions46.DOAnchorPos(rectTransform, end, duration).OnComplete(() => { Run(key); });
+            rectTransform.DOAnchorPos(end, duration).OnComplete(() => { Run(key); });
         }
 
         public void RunAniX(float end, float duration, string key)
         {
-            ShortcutExtensions46.DOAnchorPosX(rectTransform, end, duration).OnComplete(() => { Run(key); });
+            rectTransform.DOAnchorPosX(end, duration).OnComplete(() => { Run(key); });
         }
 
         public void RunAniY(float end, float duration, string key = "")
         {
-            ShortcutExtensions46.DOAnchorPosY(rectTransform, end, duration).OnComplete(() =>
+            rectTransform.DOAnchorPosY(end, duration).OnComplete(() =>
             {
                 // An empty key, the default, finishes without any lookup. A null key would throw
                 // here, so pass an empty string rather than null.

@@ -33,7 +33,7 @@ namespace Core.Util
            
             if(obj.GetComponent<RectTransform>().childCount == 0)
                 return;
-            GameObject textObj = (GameObject)obj.transform.GetChild(0).gameObject;
+            GameObject textObj = obj.transform.GetChild(0).gameObject;
             Text txtTtl = textObj.GetComponent<Text>();
             if (null != txtTtl)
             {
@@ -214,7 +214,7 @@ namespace Core.Util
         {
 
             // Spawns the copy at z 0 with no rotation and no parent.
-            GameObject obj = (GameObject)GameObject.Instantiate(objInPrefabl, new Vector3(posX, posY, 0), Quaternion.identity);
+            GameObject obj = GameObject.Instantiate(objInPrefabl, new Vector3(posX, posY, 0), Quaternion.identity);
             return obj;
         }
 
