@@ -57,9 +57,7 @@ namespace Core.Services
 												lfield.Active = Utils.IsBool (jd ["field"] [i] ["active"].ToString ());
 										
 										} else {
-												bool sqlite = Utils.IsBool (PlayerPrefs.GetString (GlobalData.FieldVariables.active + id + string.Empty));
-												
-												lfield.Active = sqlite;
+												lfield.Active = Utils.IsBool (PlayerPrefs.GetString (GlobalData.FieldVariables.active + id + string.Empty));
 										}
 
 										// Plant id and field status are stored as ints, so they
@@ -69,9 +67,7 @@ namespace Core.Services
 												lfield.Idplant = Utils.GetInt (jd ["field"] [i] ["idplant"].ToString ());
 										
 										} else {
-												int sqlite = PlayerPrefs.GetInt (GlobalData.FieldVariables.idplant + id + string.Empty);
-
-												lfield.Idplant = sqlite;
+												lfield.Idplant = PlayerPrefs.GetInt (GlobalData.FieldVariables.idplant + id + string.Empty);
 										}
 
 										if (!PlayerPrefs.HasKey (GlobalData.FieldVariables.idstatusfield + id + string.Empty)) {
@@ -79,9 +75,7 @@ namespace Core.Services
 												lfield.Idstatusfield = Utils.GetInt (jd ["field"] [i] ["idstatusfield"].ToString ());
 										
 										} else {
-												int sqlite = PlayerPrefs.GetInt (GlobalData.FieldVariables.idstatusfield + id + string.Empty);
-												
-												lfield.Idstatusfield = sqlite;
+												lfield.Idstatusfield = PlayerPrefs.GetInt (GlobalData.FieldVariables.idstatusfield + id + string.Empty);
 										}
 
 										if (!PlayerPrefs.HasKey (GlobalData.FieldVariables.activeplant + id + string.Empty)) {
@@ -89,9 +83,7 @@ namespace Core.Services
 												lfield.Activeplant = Utils.IsBool (jd ["field"] [i] ["activeplant"].ToString ());
 										
 										} else {
-												bool sqlite = Utils.IsBool (PlayerPrefs.GetString (GlobalData.FieldVariables.activeplant + id + string.Empty));
-												
-												lfield.Activeplant = sqlite;
+												lfield.Activeplant = Utils.IsBool (PlayerPrefs.GetString (GlobalData.FieldVariables.activeplant + id + string.Empty));
 										}
 
 										// Prices and harvest times for plant slots 0 to 9 are
@@ -151,9 +143,7 @@ namespace Core.Services
 										
 										// This key is built without the trailing string.Empty, but
 										// the resulting text is the same as in the other methods.
-										bool sqlite = Utils.IsBool (PlayerPrefs.GetString (GlobalData.FieldVariables.active + jd ["field"] [i] ["id"].ToString ()));
-										
-										if (sqlite) {
+										if (Utils.IsBool (PlayerPrefs.GetString (GlobalData.FieldVariables.active + jd ["field"] [i] ["id"].ToString ()))) {
 												fieldactives.Add (Utils.GetInt (jd ["field"] [i] ["id"].ToString ()));
 										}
 								}

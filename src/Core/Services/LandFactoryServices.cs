@@ -41,7 +41,7 @@ namespace Core.Services
 						var jd = JsonMapper.ToObject (result);
 
 						// The loop does not stop at the first match. With duplicate ids, later
-						// entries overwrite lfield's static values, but they read saved values
+						// entries overwrite lfactory's static values, but they read saved values
 						// that the first match already seeded.
 						for (int i = 0; i < jd ["landfactory"].Count; i++) {
 				
@@ -61,9 +61,7 @@ namespace Core.Services
 												lfactory.Typefactory = Utils.GetInt (jd ["landfactory"] [i] ["typefactory"].ToString ());
 												
 										} else {
-												int sqlite = PlayerPrefs.GetInt (GlobalData.FactoryVariables.typefactory + id + string.Empty);
-												
-												lfactory.Typefactory = sqlite;
+												lfactory.Typefactory = PlayerPrefs.GetInt (GlobalData.FactoryVariables.typefactory + id + string.Empty);
 										}
 										
 										// The JSON property is "active" but the saved key uses the
@@ -76,9 +74,7 @@ namespace Core.Services
 												lfactory.Actived = Utils.IsBool (jd ["landfactory"] [i] ["active"].ToString ());
 										
 										} else {
-												bool sqlite = Utils.IsBool (PlayerPrefs.GetString (GlobalData.FactoryVariables.actived + id + string.Empty));
-												
-												lfactory.Actived = sqlite;
+												lfactory.Actived = Utils.IsBool (PlayerPrefs.GetString (GlobalData.FactoryVariables.actived + id + string.Empty));
 										}
 										
 										// Level is seeded here, but no method in this class writes
@@ -90,9 +86,7 @@ namespace Core.Services
 												lfactory.Level = Utils.GetInt (jd ["landfactory"] [i] ["level"].ToString ());
 										
 										} else {
-												int sqlite = PlayerPrefs.GetInt (GlobalData.FactoryVariables.level + id + string.Empty);
-												
-												lfactory.Level = sqlite;
+												lfactory.Level = PlayerPrefs.GetInt (GlobalData.FactoryVariables.level + id + string.Empty);
 										}
 										
 										// Build state is seeded here and later replaced by
@@ -104,9 +98,7 @@ namespace Core.Services
 												lfactory.StatesBuild = Utils.GetInt (jd ["landfactory"] [i] ["statesbuild"].ToString ());
 										
 										} else {
-												int sqlite = PlayerPrefs.GetInt (GlobalData.FactoryVariables.statesbuild + id + string.Empty);
-												
-												lfactory.StatesBuild = sqlite;
+												lfactory.StatesBuild = PlayerPrefs.GetInt (GlobalData.FactoryVariables.statesbuild + id + string.Empty);
 										}
 										
 										// Build costs in gold, wood, stone and water each have
@@ -147,9 +139,7 @@ namespace Core.Services
 												
 												// Once the key exists, the saved int is used even if
 												// the asset's timeharvest changes.
-												int sqlite = PlayerPrefs.GetInt (GlobalData.FactoryVariables.timeharvest + id + string.Empty);
-												
-												lfactory.Timeharvest = sqlite;
+												lfactory.Timeharvest = PlayerPrefs.GetInt (GlobalData.FactoryVariables.timeharvest + id + string.Empty);
 										}
 
 										if (!PlayerPrefs.HasKey (GlobalData.FactoryVariables.timeharvest1 + id + string.Empty)) {
@@ -159,8 +149,7 @@ namespace Core.Services
 												
 										} else {
 												
-												int sqlite = PlayerPrefs.GetInt (GlobalData.FactoryVariables.timeharvest1 + id + string.Empty);
-												lfactory.Timeharvest1 = sqlite;
+												lfactory.Timeharvest1 = PlayerPrefs.GetInt (GlobalData.FactoryVariables.timeharvest1 + id + string.Empty);
 										}
 										if (!PlayerPrefs.HasKey (GlobalData.FactoryVariables.timeharvest2 + id + string.Empty)) {
 												PlayerPrefs.SetInt (GlobalData.FactoryVariables.timeharvest2 + id + string.Empty, Utils.GetInt (jd ["landfactory"] [i] ["timeharvest2"].ToString ()));
@@ -168,8 +157,7 @@ namespace Core.Services
 												lfactory.Timeharvest2 = Utils.GetInt (jd ["landfactory"] [i] ["timeharvest2"].ToString ());
 												
 										} else {
-												int sqlite = PlayerPrefs.GetInt (GlobalData.FactoryVariables.timeharvest2 + id + string.Empty);
-												lfactory.Timeharvest2 = sqlite;
+												lfactory.Timeharvest2 = PlayerPrefs.GetInt (GlobalData.FactoryVariables.timeharvest2 + id + string.Empty);
 										}
 										if (!PlayerPrefs.HasKey (GlobalData.FactoryVariables.timeharvest3 + id + string.Empty)) {
 												PlayerPrefs.SetInt (GlobalData.FactoryVariables.timeharvest3 + id + string.Empty, Utils.GetInt (jd ["landfactory"] [i] ["timeharvest3"].ToString ()));
@@ -177,8 +165,7 @@ namespace Core.Services
 												lfactory.Timeharvest3 = Utils.GetInt (jd ["landfactory"] [i] ["timeharvest3"].ToString ());
 												
 										} else {
-												int sqlite = PlayerPrefs.GetInt (GlobalData.FactoryVariables.timeharvest3 + id + string.Empty);
-												lfactory.Timeharvest3 = sqlite;
+												lfactory.Timeharvest3 = PlayerPrefs.GetInt (GlobalData.FactoryVariables.timeharvest3 + id + string.Empty);
 										}
 										if (!PlayerPrefs.HasKey (GlobalData.FactoryVariables.timeharvest4 + id + string.Empty)) {
 												PlayerPrefs.SetInt (GlobalData.FactoryVariables.timeharvest4 + id + string.Empty, Utils.GetInt (jd ["landfactory"] [i] ["timeharvest4"].ToString ()));
@@ -186,8 +173,7 @@ namespace Core.Services
 												lfactory.Timeharvest4 = Utils.GetInt (jd ["landfactory"] [i] ["timeharvest4"].ToString ());
 												
 										} else {
-												int sqlite = PlayerPrefs.GetInt (GlobalData.FactoryVariables.timeharvest4 + id + string.Empty);
-												lfactory.Timeharvest4 = sqlite;
+												lfactory.Timeharvest4 = PlayerPrefs.GetInt (GlobalData.FactoryVariables.timeharvest4 + id + string.Empty);
 										}
 										
 										// Maxima for the harvest-time slots are static data.
@@ -208,9 +194,7 @@ namespace Core.Services
 												lfactory.Numberitems = Utils.GetInt (jd ["landfactory"] [i] ["numberitems"].ToString ());
 												
 										} else {
-												int sqlite = PlayerPrefs.GetInt (GlobalData.FactoryVariables.numberitems + id + string.Empty);
-												
-												lfactory.Numberitems = sqlite;
+												lfactory.Numberitems = PlayerPrefs.GetInt (GlobalData.FactoryVariables.numberitems + id + string.Empty);
 										}
 										if (!PlayerPrefs.HasKey (GlobalData.FactoryVariables.numberitems1 + id + string.Empty)) {
 												PlayerPrefs.SetInt (GlobalData.FactoryVariables.numberitems1 + id + string.Empty, Utils.GetInt (jd ["landfactory"] [i] ["numberitems1"].ToString ()));
@@ -218,9 +202,7 @@ namespace Core.Services
 												lfactory.Numberitems1 = Utils.GetInt (jd ["landfactory"] [i] ["numberitems1"].ToString ());
 												
 										} else {
-												int sqlite = PlayerPrefs.GetInt (GlobalData.FactoryVariables.numberitems1 + id + string.Empty);
-												
-												lfactory.Numberitems1 = sqlite;
+												lfactory.Numberitems1 = PlayerPrefs.GetInt (GlobalData.FactoryVariables.numberitems1 + id + string.Empty);
 										}
 										if (!PlayerPrefs.HasKey (GlobalData.FactoryVariables.numberitems2 + id + string.Empty)) {
 												PlayerPrefs.SetInt (GlobalData.FactoryVariables.numberitems2 + id + string.Empty, Utils.GetInt (jd ["landfactory"] [i] ["numberitems2"].ToString ()));
@@ -228,9 +210,7 @@ namespace Core.Services
 												lfactory.Numberitems2 = Utils.GetInt (jd ["landfactory"] [i] ["numberitems2"].ToString ());
 												
 										} else {
-												int sqlite = PlayerPrefs.GetInt (GlobalData.FactoryVariables.numberitems2 + id + string.Empty);
-												
-												lfactory.Numberitems2 = sqlite;
+												lfactory.Numberitems2 = PlayerPrefs.GetInt (GlobalData.FactoryVariables.numberitems2 + id + string.Empty);
 										}
 										if (!PlayerPrefs.HasKey (GlobalData.FactoryVariables.numberitems3 + id + string.Empty)) {
 												PlayerPrefs.SetInt (GlobalData.FactoryVariables.numberitems3 + id + string.Empty, Utils.GetInt (jd ["landfactory"] [i] ["numberitems3"].ToString ()));
@@ -238,9 +218,7 @@ namespace Core.Services
 												lfactory.Numberitems3 = Utils.GetInt (jd ["landfactory"] [i] ["numberitems3"].ToString ());
 												
 										} else {
-												int sqlite = PlayerPrefs.GetInt (GlobalData.FactoryVariables.numberitems3 + id + string.Empty);
-												
-												lfactory.Numberitems3 = sqlite;
+												lfactory.Numberitems3 = PlayerPrefs.GetInt (GlobalData.FactoryVariables.numberitems3 + id + string.Empty);
 										}
 										if (!PlayerPrefs.HasKey (GlobalData.FactoryVariables.numberitems4 + id + string.Empty)) {
 												PlayerPrefs.SetInt (GlobalData.FactoryVariables.numberitems4 + id + string.Empty, Utils.GetInt (jd ["landfactory"] [i] ["numberitems4"].ToString ()));
@@ -248,9 +226,7 @@ namespace Core.Services
 												lfactory.Numberitems4 = Utils.GetInt (jd ["landfactory"] [i] ["numberitems4"].ToString ());
 												
 										} else {
-												int sqlite = PlayerPrefs.GetInt (GlobalData.FactoryVariables.numberitems4 + id + string.Empty);
-												
-												lfactory.Numberitems4 = sqlite;
+												lfactory.Numberitems4 = PlayerPrefs.GetInt (GlobalData.FactoryVariables.numberitems4 + id + string.Empty);
 										}
 										
 										// Item-count maxima are static, and SaveVariableFactory
@@ -310,9 +286,7 @@ namespace Core.Services
 										
 										// The key is built without the trailing string.Empty but
 										// is the same text used everywhere else.
-										bool sqlite = Utils.IsBool (PlayerPrefs.GetString (GlobalData.FactoryVariables.actived + jd ["landfactory"] [i] ["id"].ToString ()));
-										
-										if (sqlite) {
+										if (Utils.IsBool (PlayerPrefs.GetString (GlobalData.FactoryVariables.actived + jd ["landfactory"] [i] ["id"].ToString ()))) {
 												factoryactives.Add (Utils.GetInt (jd ["landfactory"] [i] ["id"].ToString ()));
 										}
 								}

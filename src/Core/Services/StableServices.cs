@@ -45,9 +45,7 @@ namespace Core.Sercives
 												lstable.Active = Utils.IsBool (jd ["stable"] [i] ["active"].ToString ());
 
 										} else {
-												bool sqlite = Utils.IsBool (PlayerPrefs.GetString (GlobalData.StableVariables.active + id + string.Empty));
-
-												lstable.Active = sqlite;
+												lstable.Active = Utils.IsBool (PlayerPrefs.GetString (GlobalData.StableVariables.active + id + string.Empty));
 										}
 
 										if (!PlayerPrefs.HasKey (GlobalData.StableVariables.activepet + id + string.Empty)) {
@@ -55,9 +53,7 @@ namespace Core.Sercives
 												lstable.Activepet = Utils.IsBool (jd ["stable"] [i] ["activepet"].ToString ());
 
 										} else {
-												bool sqlite = Utils.IsBool (PlayerPrefs.GetString (GlobalData.StableVariables.activepet + id + string.Empty));
-
-												lstable.Activepet = sqlite;
+												lstable.Activepet = Utils.IsBool (PlayerPrefs.GetString (GlobalData.StableVariables.activepet + id + string.Empty));
 										}
 
 										// Pet id, pet count and stable status are stored as ints.
@@ -66,9 +62,7 @@ namespace Core.Sercives
 												lstable.Idpet = Utils.GetInt (jd ["stable"] [i] ["idpet"].ToString ());
 
 										} else {
-												int sqlite = PlayerPrefs.GetInt (GlobalData.StableVariables.idpet + id + string.Empty);
-
-												lstable.Idpet = sqlite;
+												lstable.Idpet = PlayerPrefs.GetInt (GlobalData.StableVariables.idpet + id + string.Empty);
 										}
 
 										if (!PlayerPrefs.HasKey (GlobalData.StableVariables.numberpet + id + string.Empty)) {
@@ -76,9 +70,7 @@ namespace Core.Sercives
 												lstable.Numberpet = Utils.GetInt (jd ["stable"] [i] ["numberpet"].ToString ());
 
 										} else {
-												int sqlite = PlayerPrefs.GetInt (GlobalData.StableVariables.numberpet + id + string.Empty);
-
-												lstable.Numberpet = sqlite;
+												lstable.Numberpet = PlayerPrefs.GetInt (GlobalData.StableVariables.numberpet + id + string.Empty);
 										}
 
 										if (!PlayerPrefs.HasKey (GlobalData.StableVariables.idstatusstable + id + string.Empty)) {
@@ -86,9 +78,7 @@ namespace Core.Sercives
 												lstable.Idstatusstable = Utils.GetInt (jd ["stable"] [i] ["idstatusstable"].ToString ());
 
 										} else {
-												int sqlite = PlayerPrefs.GetInt (GlobalData.StableVariables.idstatusstable + id + string.Empty);
-
-												lstable.Idstatusstable = sqlite;
+												lstable.Idstatusstable = PlayerPrefs.GetInt (GlobalData.StableVariables.idstatusstable + id + string.Empty);
 										}
 
 										// Prices and harvest times for pets 0 to 4 are static data,
