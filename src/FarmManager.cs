@@ -28,7 +28,7 @@ public class FarmManager : Singleton<FarmManager>
     void CheckActivedLand()
     {
         LandFactoryServices landService = new LandFactoryServices();
-        List<int> lstFactory = landService.getIdFacetoryActive();
+        List<int> lstFactory = landService.getIdFactoryActive();
         int len = listLand.Length;
         for (int i = 0, length = lstFactory.Count; i < length; i++)
         {

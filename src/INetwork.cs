@@ -2,7 +2,7 @@ using UnityEngine;
 
 public interface INetwork
 {
-    void RegisterObsever(IObserver obsever);
-    void UnRegisterObsever(IObserver obsever);
-    void NotifyObsever();
+    void RegisterObserver(IObserver observer);
+    void UnRegisterObserver(IObserver observer);
+    void NotifyObserver();
 }

@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Core.Sercives;
+using Core.Services;
 
 public class PopupStableController : Singleton<PopupStableController>{
 	ControllerSound controllerSound;

@@ -1,4 +1,4 @@
-using Core.Sercives;
+using Core.Services;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -11,7 +11,7 @@ public class StableManager : Singleton<StableManager> {
 	private ControllerSound controllerSound;
 
 	private Stable stable;
-    private Core.Sercives.StableServices stableServices;
+    private Core.Services.StableServices stableServices;
 	private PopupStableController popupStableController;
 	private StoreManager storeManager;
 	private StatsManager statsManager;
@@ -42,7 +42,7 @@ public class StableManager : Singleton<StableManager> {
 		popupStableController = PopupStableController.Instance;
 
 		stable				= new Stable();
-		stableServices		= new Core.Sercives.StableServices();
+		stableServices		= new Core.Services.StableServices();
 
         stable              = stableServices.getStableByID(idStable);
 		if (stable.Active) {

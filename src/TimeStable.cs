@@ -7,7 +7,7 @@
  */
 using UnityEngine;
 using System.Collections;
-using Core.Sercives;
+using Core.Services;
 
 public class TimeStable : Singleton<TimeStable>
 {

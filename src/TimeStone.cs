@@ -41,26 +41,26 @@ public class TimeStone : Singleton<TimeStone>
         int day = currentTime.Day;
         int hour = currentTime.Hour;
         int minute = currentTime.Minute;
-        int sencond = currentTime.Second;
-        string temple = day + ":" + hour + ":" + minute + ":" + sencond;
-        PlayerPrefs.SetString("timestone" + idType + "starttime" + idStone, temple);
+        int second = currentTime.Second;
+        string time = day + ":" + hour + ":" + minute + ":" + second;
+        PlayerPrefs.SetString("timestone" + idType + "starttime" + idStone, time);
     }
 
     public void LoadTime()
     {
-        string temple = PlayerPrefs.GetString("timestone" + idType + "starttime" + idStone);
+        string time = PlayerPrefs.GetString("timestone" + idType + "starttime" + idStone);
         int day = 1;
         int hour = 0;
-        int miunte = 0;
-        int sencond = 0;
-        if (temple.Equals(string.Empty)) return;
-        string[] temple1 = temple.Split(':');
+        int minute = 0;
+        int second = 0;
+        if (time.Equals(string.Empty)) return;
+        string[] temp = time.Split(':');
         try
         {
-            day = int.Parse(temple1[0]);
-            hour = int.Parse(temple1[1]);
-            miunte = int.Parse(temple1[2]);
-            sencond = int.Parse(temple1[3]);
+            day = int.Parse(temp[0]);
+            hour = int.Parse(temp[1]);
+            minute = int.Parse(temp[2]);
+            second = int.Parse(temp[3]);
         }
         catch (System.Exception)
         {
@@ -72,9 +72,9 @@ public class TimeStone : Singleton<TimeStone>
         int day2 = currentTime.Day;
         int hour2 = currentTime.Hour;
         int minute2 = currentTime.Minute;
-        int sencond2 = currentTime.Second;
-        int time1 = day * 86400 + hour * 3600 + miunte * 60 + sencond;
-        int time2 = day2 * 86400 + hour2 * 3600 + minute2 * 60 + sencond2;
+        int second2 = currentTime.Second;
+        int time1 = day * 86400 + hour * 3600 + minute * 60 + second;
+        int time2 = day2 * 86400 + hour2 * 3600 + minute2 * 60 + second2;
         int remaining = 0;
         if (finishBuild == false)
         {

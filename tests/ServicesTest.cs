@@ -4,7 +4,6 @@
  * saves read back, and an id the asset lacks gives defaults and saves nothing.
  */
 using Core.DataObject;
-using Core.Sercives;
 using Core.Services;
 using UnityEngine;
 
@@ -42,7 +41,7 @@ public class ServicesTest : FarmTest
     public void FactoriesSeedFromTheAssetListAndSaveBuildAndItems()
     {
         var service = new LandFactoryServices();
-        Assert.Empty(service.getIdFacetoryActive());
+        Assert.Empty(service.getIdFactoryActive());
         Factory factory = service.getFactoryById(2);
         Assert.Equal((2, 0, false, 1, 0), (factory.Id, factory.Typefactory, factory.Actived, factory.Level, factory.StatesBuild));
         Assert.Equal((100, 500, 300, 200), (factory.Gold, factory.Gold4, factory.Wood4, factory.Water3));
@@ -60,14 +59,14 @@ public class ServicesTest : FarmTest
         factory = service.getFactoryById(2);
         Assert.Equal((true, 3, 1, 3, 5), (factory.Actived, factory.Typefactory, factory.StatesBuild, factory.Level, factory.Timeharvest3));
         Assert.Equal((6, 0, 7, 300), (factory.Numberitems, factory.Numberitems1, factory.Numberitems3, factory.Gold3));
-        Assert.Equal(new[] { 2 }, service.getIdFacetoryActive());
+        Assert.Equal(new[] { 2 }, service.getIdFactoryActive());
 
         service.SaveFactoryActived(50, true, 3, 1);
         service.SaveVariableFactory(50, 6, 0, 0, 7, 0);
         factory = service.getFactoryById(50);
         Assert.Equal((0, false, 0, 0, 0), (factory.Id, factory.Actived, factory.Gold, factory.Numberitems, factory.Level));
         Assert.False(PlayerPrefs.HasKey("actived50") || PlayerPrefs.HasKey("numberitems50"));
-        Assert.Equal(new[] { 2 }, service.getIdFacetoryActive());
+        Assert.Equal(new[] { 2 }, service.getIdFactoryActive());
     }
 
     [Fact]

@@ -1,7 +1,7 @@
 /*
  * Job 4: pets in a free stable, from the pet popup to the harvest, across a restart.
  */
-using Core.Sercives;
+using Core.Services;
 using UnityEngine;
 
 public class StableTest : FarmTest

@@ -1,4 +1,4 @@
-using Core.Sercives;
+using Core.Services;
 using Core.Model;
 using UnityEngine.UI;
 

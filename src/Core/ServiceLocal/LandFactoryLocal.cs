@@ -10,6 +10,6 @@ namespace Core.ServiceLocal
 		{
 				public abstract Core.DataObject.Factory getFactoryById (int id);
 
-				public abstract List<int> getIdFacetoryActive ();
+				public abstract List<int> getIdFactoryActive ();
 		}
 }

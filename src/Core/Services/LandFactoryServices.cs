@@ -264,7 +264,7 @@ namespace Core.Services
 				/// never seeds keys. An entry with a saved actived key is included when that stored
 				/// text parses true through Utils.IsBool.
 				/// </summary>
-				public override List<int> getIdFacetoryActive ()
+				public override List<int> getIdFactoryActive ()
 				{
 						List<int> factoryactives = new List<int> ();
 						

@@ -11,7 +11,7 @@ using UnityEngine;
 using LitJson;
 using Core.Util;
 
-namespace Core.Sercives
+namespace Core.Services
 {
 		public class StableServices
 		{

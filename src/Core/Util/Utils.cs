@@ -210,11 +210,11 @@ namespace Core.Util
         /// <summary>
         /// Create an object
         /// </summary>
-        public static GameObject CreateObjectFromPrefab(GameObject objInPrefabl, float posX, float posY)
+        public static GameObject CreateObjectFromPrefab(GameObject objInPrefab, float posX, float posY)
         {
 
             // Spawns the copy at z 0 with no rotation and no parent.
-            GameObject obj = GameObject.Instantiate(objInPrefabl, new Vector3(posX, posY, 0), Quaternion.identity);
+            GameObject obj = GameObject.Instantiate(objInPrefab, new Vector3(posX, posY, 0), Quaternion.identity);
             return obj;
         }
 
@@ -223,8 +223,8 @@ namespace Core.Util
         /// </summary>
         public static float ResizeWidth(float width)
         {
-            float curerntWidth = Screen.width;
-            float scaleWidth = curerntWidth / 800f;
+            float currentWidth = Screen.width;
+            float scaleWidth = currentWidth / 800f;
             // On a 1600-pixel-wide screen the scale is 2, so a width of 100 becomes 200.
             float newWidth = scaleWidth * width;
             return newWidth;
@@ -239,8 +239,8 @@ namespace Core.Util
             float scaleHeight = currentHeight / 480f;
             // Uses a 480-pixel reference height: on a 960-pixel-tall screen, a height of 50
             // becomes 100.
-            float newWidth = scaleHeight * height;
-            return newWidth;
+            float newHeight = scaleHeight * height;
+            return newHeight;
         }
 
         /// <summary>
